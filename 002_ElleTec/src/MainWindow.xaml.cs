@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using NLog;
@@ -35,6 +36,30 @@ namespace ElleTec {
                 Browser.Source = new Uri("about:blank");
             } else
                 Browser.Source = new Uri(path);
+        }
+
+        /// <summary>
+        /// Runs once, on the about:blank load: takes the control's inner browser, hooks its events,
+        /// then loads the address asked for.
+        /// </summary>
+        private void InitialControlSetup(object sender, System.Windows.Navigation.NavigationEventArgs e) {
+            Log.Trace("InitialControlSetup");
+            Browser.Navigated -= InitialControlSetup;
+            internalBrowser = (IWebBrowser2) typeof(WebBrowser)
+                .GetField("_axIWebBrowser2", BindingFlags.Instance | BindingFlags.NonPublic)
+                .GetValue(Browser);
+            var wbEvents2 = (DWebBrowserEvents2_Event) internalBrowser;
+            wbEvents2.BeforeScriptExecute += WbEvents2_BeforeScriptExecute;
+            wbEvents2.DownloadComplete += WbEvents2_OnDownloadComplete;
+            wbEvents2.DownloadBegin += WbEvents2_DownloadBegin;
+            wbEvents2.NewProcess += WbEvents2_NewProcess;
+            wbEvents2.DocumentComplete += WbEvents2_DocumentComplete;
+            wbEvents2.BeforeNavigate2 += WbEvents2_BeforeNavigate2;
+            wbEvents2.NavigateComplete2 += WbEvents2_NavigateComplete2;
+            wbEvents2.NavigateError += WbEvents2OnNavigateError;
+            isSetup = true;
+            Browser.Navigated += OnNavigated;
+            NavigateTo(lastPath);
         }
 
         /// <summary>
