@@ -76,10 +76,11 @@ namespace ElleTec {
         #region GoogleDnsServerIpList
         /// <summary>
         /// Any IsHostPingable over these addresses decides the result, so the list must stay
-        /// non-empty or the ping check always fails.
+        /// non-empty or the ping check always fails. PING_HOSTS (comma-separated) replaces them.
         /// </summary>
         [NotNull] 
-        private static readonly string[] GoogleDnsServerIpList = {
+        private static readonly string[] GoogleDnsServerIpList =
+            Environment.GetEnvironmentVariable("PING_HOSTS")?.Split(',') ?? new[] {
             "8.8.8.8",
             "8.8.4.4",
         };
