@@ -1,6 +1,6 @@
 // Stand-in for the web browser control's COM interop (SHDocVw), which has no package: it declares
-// only what MainWindow uses, so the window compiles here. A Windows build references the real
-// interop (Microsoft Internet Controls) in its place.
+// only what MainWindow uses, so the window compiles here. To run the window on Windows, reference
+// the real interop (Microsoft Internet Controls) in its place in ElleTec.csproj.
 namespace SHDocVw {
     /// <summary>
     /// The control's inner browser.
