@@ -33,7 +33,7 @@ namespace Unpin
                             // The shell verb does the unpinning on the .lnk itself; only the first
                             // matching shortcut is unpinned because of the break below.
                             ProcessStartInfo startInfo = new ProcessStartInfo{Verb="taskbarunpin", UseShellExecute=true, FileName=link};
-                            Process.Start(startInfo);
+                            Process.Start(startInfo)?.Dispose();
                             break;
                         }
                     }

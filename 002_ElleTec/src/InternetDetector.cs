@@ -42,8 +42,10 @@ namespace ElleTec {
                 // about two seconds before returning false.
                 int timeout = 1000;
                 PingOptions options = new PingOptions();
-                PingReply pingReply = new Ping().Send(host, timeout, buff, options);
-                return pingReply?.Status == IPStatus.Success;
+                using (Ping ping = new Ping()) {
+                    PingReply pingReply = ping.Send(host, timeout, buff, options);
+                    return pingReply?.Status == IPStatus.Success;
+                }
             } catch (Exception) {
                 return false;
             }
