@@ -8,12 +8,12 @@ namespace Unpin
 
     public static class Remover 
     {
-        public static void UnpinIco(string dirPath, string fileNme)
+        public static void UnpinIco(string dirPath, string fileName)
         {
             // Any failure, including a missing pinned folder, ends the method without notice.
             try
             {
-                var iconPath = Path.Combine(dirPath, fileNme);
+                var iconPath = Path.Combine(dirPath, fileName);
                 Console.WriteLine(iconPath);
                 if (File.Exists(iconPath)){
                     Console.WriteLine("File exist");
