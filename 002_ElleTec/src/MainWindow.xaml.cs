@@ -31,7 +31,6 @@ namespace ElleTec {
             Log.Trace($"NavigateTo({path})");
             lastPath = path;
             if (!isSetup) {
-                lastPath = path;
                 Browser.Navigated += InitialControlSetup;
                 Browser.Source = new Uri("about:blank");
             } else
@@ -97,7 +96,7 @@ namespace ElleTec {
             ref object Flags, ref object TargetFrameName, 
             ref object PostData, ref object Headers, 
             ref bool Cancel) => 
-            Log.Trace($"WbEvents2_BeforeNavigate2: {url as string} {pDisp == (object) internalBrowser}");
+            Log.Trace($"WbEvents2_BeforeNavigate2: {url as string} {pDisp == internalBrowser}");
 
         /// <summary>
         /// Handlers from here up only write trace logs and leave every ref argument unchanged, so
